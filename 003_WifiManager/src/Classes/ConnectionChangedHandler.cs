@@ -1,0 +1,5 @@
+namespace WifiManager.Classes
+{
+	// Delegates
+	public delegate void ConnectionChangedHandler(bool connected);
+}

@@ -1,0 +1,36 @@
+namespace WifiManager.Classes {
+    using System.Collections.Generic;
+    using Mivatix.Common;
+
+    /// <summary>
+    /// Describes an on-screen keyboard request; Minimum, Maximum and DefaultValue are untyped, so
+    /// callers must agree on the boxed type.
+    /// </summary>
+    public struct KeyboardSetup {
+        public KeyboardAlphabet Alphabet { get; set; }
+
+        public KeyboardType Type { get; set; }
+
+        public object DefaultValue { get; set; }
+
+        public int AllowedCharacters { get; set; }
+
+        public string Comment { get; set; }
+
+        public object Minimum { get; set; }
+
+        public object Maximum { get; set; }
+
+        public int Decimals { get; set; }
+
+        public bool Negative { get; set; }
+
+        public bool AllowRussian { get; set; }
+
+        public string Unit { get; set; }
+
+        public List<string> List { get; set; }
+
+        public bool AllowListModification { get; set; }
+    }
+}
