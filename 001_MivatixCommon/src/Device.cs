@@ -61,7 +61,7 @@ namespace Mivatix.Common
                             break;
 
                         case "offsets":
-                            Offsets.FromXmlNode(node.ChildNodes[i]);
+                            Offsets.FromXmlNode(node.ChildNodes[i], new System.Collections.Generic.List<SettingsErrorHandler.SettingsError>());
                             break;
                     }
                 }

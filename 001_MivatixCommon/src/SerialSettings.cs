@@ -782,7 +782,7 @@ namespace Mivatix.Common
 
             // The implement block is needed when aux guidance is used or the main guidance moves
             // an implement: sideshift, plough, dual axle or drainage.
-            if (Guidance.Aux != AuxGuidanceType.None ||
+            if (Guidance.Aux != GuidanceType.None ||
                 Guidance.Main == GuidanceType.SideShift ||
                 Guidance.Main == GuidanceType.SideShift_CAN ||
                 Guidance.Main == GuidanceType.Plough ||

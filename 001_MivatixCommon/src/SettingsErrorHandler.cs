@@ -17,6 +17,11 @@ namespace Mivatix.Common
             public string Element { get; set; }
         }
 
+        protected object ValidateSetting(string value, string name, object @default, List<SettingsError> errors)
+        {
+            return ValidateSetting(this, value, name, @default, errors);
+        }
+
         protected static object ValidateSetting(object sender, string value, string name, object @default, List<SettingsError> errors)
         {
             try
