@@ -7,7 +7,7 @@ packages="${NUGET_PACKAGES:-$HOME/.nuget/packages}"
 home=$(mktemp -d)
 log=$(mktemp)
 set +e
-(cd tests/bin/Release/net48 && HOME="$home" xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" Tests.dll -parallel none) 2>&1 | tee "$log"
+(cd tests/bin/Release/net48 && HOME="$home" xvfb-run -a mono "$packages/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" Tests.dll -parallel none -noshadow) 2>&1 | tee "$log"
 rc=${PIPESTATUS[0]}
 set -e
 rm -rf "$home"
