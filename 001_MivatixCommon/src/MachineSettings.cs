@@ -173,7 +173,6 @@ namespace Mivatix.Common
         if (node.Attributes[0].Name == "active")
         {
           IsActive = (bool)ValidateSetting(this, node.Attributes[0].Value, node.Attributes[0].Name, IsActive, errors);
-          IsActive = true;
         }
       }
 

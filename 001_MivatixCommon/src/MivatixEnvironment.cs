@@ -592,7 +592,7 @@ namespace Mivatix.Common
       foreach (var file in files)
       {
         var newFileName = Path.ChangeExtension(file.FullName, Path.GetExtension(file.FullName).ToLower());
-        if (!newFileName.Equals(file.FullName))
+        if (file.Extension.Length > 0 && !newFileName.Equals(file.FullName))
         {
           File.Move(file.FullName, newFileName);
         }

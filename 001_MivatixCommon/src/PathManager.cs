@@ -337,8 +337,9 @@ namespace Mivatix.Common
     {
       for (int i = 0; i < (int)PathIdsV2.MaxPaths; i++)
       {
-        // Entries with an extension are file paths, so no folder is created for them.
-        if (Path.HasExtension(pathsV2[i]))
+        // Entries with an extension are file paths, and the machine file stays empty until
+        // SetMachineName, so no folder is created for them.
+        if (pathsV2[i].Length == 0 || Path.HasExtension(pathsV2[i]))
         {
           continue;
         }
