@@ -7,11 +7,15 @@ namespace Tests
 {
     public class EnvironmentTests
     {
-        /// <summary>Points HOME at a new temporary folder: the real home is never written.</summary>
+        /// <summary>
+        /// Points HOME at a new temporary folder: the real home is never written. Mono reads the
+        /// user's application data folder from XDG_DATA_HOME, else from the HOME it started with.
+        /// </summary>
         internal static string TemporaryHome()
         {
             string home = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
             Environment.SetEnvironmentVariable("HOME", home);
+            Environment.SetEnvironmentVariable("XDG_DATA_HOME", Path.Combine(home, ".local", "share"));
             return home;
         }
 

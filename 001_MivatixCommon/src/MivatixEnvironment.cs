@@ -73,7 +73,10 @@ namespace Mivatix.Common
       FieldManager = 3,
       UpdateManager = 4,
       MachineManager = 5,
-      Machines = 6
+      Machines = 6,
+      LocalAppData = 7,
+      CommonAppData = 8,
+      Applications = 9
     }
 
     private enum DriveId
@@ -185,7 +188,9 @@ namespace Mivatix.Common
     }
 
     /// <summary>
-    /// In the older layout, Root and Machines have no folder and throw ArgumentException.
+    /// In the older layout, Root and Machines have no folder and throw ArgumentException, and
+    /// Applications is Program Files. LocalAppData and CommonAppData are the user's and the
+    /// machine's application data folders in either layout.
     /// </summary>
     public static string GetFolderPath(SettingsFolder folder)
     {
@@ -199,6 +204,9 @@ namespace Mivatix.Common
         {
           case SettingsFolder.Root: break;
           case SettingsFolder.Machines: path = Path.Combine(path, "Machines"); break;
+          case SettingsFolder.Applications: path = Path.Combine(path, "Applications"); break;
+          case SettingsFolder.LocalAppData: path = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData); break;
+          case SettingsFolder.CommonAppData: path = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData); break;
           case SettingsFolder.BaseManager: path = Path.Combine(path, Path.Combine("Applications", "Base Manager")); break;
           case SettingsFolder.FieldManager: path = Path.Combine(path, Path.Combine("Applications", "Field Manager")); break;
           case SettingsFolder.Loader: path = Path.Combine(path, Path.Combine("Applications", "Loader")); break;
@@ -217,6 +225,9 @@ namespace Mivatix.Common
           case SettingsFolder.Loader: path += "SBGuidance Loader\\"; break;
           case SettingsFolder.UpdateManager: path += "SBGuidance Update Manager\\"; break;
           case SettingsFolder.MachineManager: path += "SBGuidance Machine Manager\\"; break;
+          case SettingsFolder.Applications: break;
+          case SettingsFolder.LocalAppData: path = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData); break;
+          case SettingsFolder.CommonAppData: path = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData); break;
           default: throw new ArgumentException("Invalid application folder");
         }
       }

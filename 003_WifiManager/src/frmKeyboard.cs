@@ -70,9 +70,9 @@ namespace WifiManager
             if (UseSelvodexLayout)
                 BackColor = System.Drawing.Color.Red;
 
-            kbtnBrowseUp.ButtonImage = Resources._0052;
-            kbtnBrowseDown.ButtonImage = Resources._0051;
-            kbtnItemDelete.ButtonImage = Resources._0039;
+            kbtnBrowseUp.ButtonImage = Properties.Resources._0052;
+            kbtnBrowseDown.ButtonImage = Properties.Resources._0051;
+            kbtnItemDelete.ButtonImage = Properties.Resources._0039;
 
 		    firstKeyStroke = true;
 		}
@@ -150,7 +150,7 @@ namespace WifiManager
                 txtInput.Text = txtInput.Text.Replace(keyboardSetup.Unit, "").Trim();
             if (txtInput.Text.Length > 0)
                 txtInput.Text = txtInput.Text.Remove(txtInput.Text.Length - 1);
-            if (keyboardSetup.Type != KeyboardType.Alphabetic && txtInput.Text.Length == 0)
+            if (keyboardSetup.Type != KeyboardType.AlphaNumeric && txtInput.Text.Length == 0)
                 txtInput.Text = "0";
             if (!string.IsNullOrEmpty(keyboardSetup.Unit))
                 txtInput.Text = FormatUnit(txtInput.Text.Trim());
@@ -199,9 +199,9 @@ namespace WifiManager
                     keyboardSetup.Alphabet = KeyboardAlphabet.Qwerty;
                     break;
                 case KeyboardAlphabet.Qwerty:
-                    keyboardSetup.Alphabet = KeyboardAlphabet.Alphabetic;
+                    keyboardSetup.Alphabet = KeyboardAlphabet.Abc;
                     break;
-                case KeyboardAlphabet.Alphabetic:
+                case KeyboardAlphabet.Abc:
                     {
                         if (keyboardSetup.AllowRussian)
                             keyboardSetup.Alphabet = KeyboardAlphabet.Russian;
@@ -332,7 +332,7 @@ namespace WifiManager
                 kbtnCijfer.Click += new EventHandler(Key_Click);
                 flpNumeric1.Controls.Add(kbtnCijfer);
             }
-            if (keyboardSetup.Type != KeyboardType.Integer)
+            if (keyboardSetup.Type != KeyboardType.Numeric)
             {
                 KeyboardButton kbtnKomma = new KeyboardButton(CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator, 50, 50, null);
                 kbtnKomma.Click += new EventHandler(Key_Click);
@@ -431,7 +431,7 @@ namespace WifiManager
             HighlightInput(false);
 
             string result;
-            if (keyboardSetup.Type == KeyboardType.Alphabetic)
+            if (keyboardSetup.Type == KeyboardType.AlphaNumeric)
                 return string.Format("{0}{1}", oldInput, newInput);
 
 			// The first keystroke replaces the shown default or "0" instead of appending to it. A
@@ -477,7 +477,7 @@ namespace WifiManager
         private void EmptyResult()
         {
 		    firstKeyStroke = true;
-            txtInput.Text = (keyboardSetup.Type == KeyboardType.Alphabetic) ? "" : FormatUnit("0");
+            txtInput.Text = (keyboardSetup.Type == KeyboardType.AlphaNumeric) ? "" : FormatUnit("0");
         }
 
         /// <summary>
@@ -610,7 +610,7 @@ namespace WifiManager
             }
             else
             {
-                if (keyboardSetup.Type == KeyboardType.Alphabetic)
+                if (keyboardSetup.Type == KeyboardType.AlphaNumeric)
                     ShowDefaultKeyboard();
                 else
                     ShowNumericKeyboard();
@@ -629,7 +629,7 @@ namespace WifiManager
             {
                 if (keyboardSetup.List == null)
                 {
-                    if (keyboardSetup.Type == KeyboardType.Alphabetic)
+                    if (keyboardSetup.Type == KeyboardType.AlphaNumeric)
                     {
                         return txtInput.Text.Trim();
                     }

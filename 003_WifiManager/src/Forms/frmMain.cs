@@ -178,7 +178,7 @@ namespace WifiManager.Forms
       catch
       {
         lblConnectionStatus.Text = "Check Wifi Module";
-        btnConnect.Image = Resources.globeconnect3;
+        btnConnect.Image = Properties.Resources.globeconnect3;
         frmMessageBox _frmMessageBox = new frmMessageBox("Check Wifi Module", false, controller.UseSelvodexLayout);
         _frmMessageBox.ShowDialog();
         return;
@@ -210,7 +210,7 @@ namespace WifiManager.Forms
       controller.WriteLogMessage("btnActivate_Click()");
       frmKeyboard _frmKeyboard = new frmKeyboard();
       KeyboardSetup s = new KeyboardSetup();
-      s.Type = KeyboardType.General;
+      s.Type = KeyboardType.AlphaNumeric;
       s.AllowedCharacters = 20;
       s.Negative = false;
       s.Comment = "Password";
@@ -337,11 +337,11 @@ namespace WifiManager.Forms
 
         if (e.NewStatus.notificationCode == 10)
         {
-          btnConnect.Image = Resources.globeconnect4;
+          btnConnect.Image = Properties.Resources.globeconnect4;
         }
         if (e.NewStatus.notificationCode == 21)
         {
-          btnConnect.Image = Resources.globeconnect3;
+          btnConnect.Image = Properties.Resources.globeconnect3;
           lblConnectionStatus.Text = "Disconnected";
         }
       }
@@ -466,7 +466,7 @@ namespace WifiManager.Forms
         catch
         {
           lblConnectionStatus.Text = "Check Wifi Module";
-          btnConnect.Image = Resources.globeconnect3;
+          btnConnect.Image = Properties.Resources.globeconnect3;
           frmMessageBox _frmMessageBox = new frmMessageBox("Check Wifi Module", false, controller.UseSelvodexLayout);
           _frmMessageBox.ShowDialog();
           return;
@@ -538,7 +538,7 @@ namespace WifiManager.Forms
       controller.WriteLogMessage("InitializeConnection()");
       if (wifi.connected_network() != "")
       {
-        btnConnect.Image = Resources.globeconnect4;
+        btnConnect.Image = Properties.Resources.globeconnect4;
         btnConnect.Enabled = true;
         lblConnectionStatus.Text = wifi.connected_network();
       }
@@ -564,7 +564,7 @@ namespace WifiManager.Forms
       {
         frmKeyboard _frmKeyboard = new frmKeyboard();
         KeyboardSetup s = new KeyboardSetup();
-        s.Type = KeyboardType.General;
+        s.Type = KeyboardType.AlphaNumeric;
         s.AllowedCharacters = 20;
         s.Negative = false;
         s.Comment = "Wifi password";
@@ -874,7 +874,7 @@ namespace WifiManager.Forms
       // pnlLogo
       // 
       pnlLogo.BackColor = System.Drawing.Color.Transparent;
-      pnlLogo.BackgroundImage = Resources.mivatix;
+      pnlLogo.BackgroundImage = Properties.Resources.mivatix;
       pnlLogo.BackgroundImageLayout = ImageLayout.Zoom;
       pnlLogo.Location = new System.Drawing.Point(10, 3);
       pnlLogo.Name = "pnlLogo";
@@ -895,7 +895,7 @@ namespace WifiManager.Forms
       // 
       btnExit.BackColor = System.Drawing.SystemColors.Control;
       btnExit.Font = new System.Drawing.Font("Microsoft Sans Serif", 8F, System.Drawing.FontStyle.Bold);
-      btnExit.Image = Resources.exit48;
+      btnExit.Image = Properties.Resources.exit48;
       btnExit.Location = new System.Drawing.Point(7, 15);
       btnExit.Name = "btnExit";
       btnExit.Size = new System.Drawing.Size(220, 60);
@@ -987,7 +987,7 @@ namespace WifiManager.Forms
       btnConnect.BackColor = System.Drawing.SystemColors.Control;
       btnConnect.Enabled = false;
       btnConnect.Font = new System.Drawing.Font("Microsoft Sans Serif", 8F, System.Drawing.FontStyle.Bold);
-      btnConnect.Image = Resources.globeconnect3;
+      btnConnect.Image = Properties.Resources.globeconnect3;
       btnConnect.Location = new System.Drawing.Point(78, 92);
       btnConnect.Name = "btnConnect";
       btnConnect.Size = new System.Drawing.Size(60, 60);
@@ -1023,7 +1023,7 @@ namespace WifiManager.Forms
       // 
       btnHelp.BackColor = System.Drawing.SystemColors.Control;
       btnHelp.Font = new System.Drawing.Font("Microsoft Sans Serif", 8F, System.Drawing.FontStyle.Bold);
-      btnHelp.Image = Resources.help;
+      btnHelp.Image = Properties.Resources.help;
       btnHelp.Location = new System.Drawing.Point(144, 92);
       btnHelp.Name = "btnHelp";
       btnHelp.Size = new System.Drawing.Size(60, 60);
@@ -1036,7 +1036,7 @@ namespace WifiManager.Forms
       // 
       btnRefresh.BackColor = System.Drawing.SystemColors.Control;
       btnRefresh.Font = new System.Drawing.Font("Microsoft Sans Serif", 8F, System.Drawing.FontStyle.Bold);
-      btnRefresh.Image = Resources.refresh;
+      btnRefresh.Image = Properties.Resources.refresh;
       btnRefresh.Location = new System.Drawing.Point(12, 92);
       btnRefresh.Name = "btnRefresh";
       btnRefresh.Size = new System.Drawing.Size(60, 60);

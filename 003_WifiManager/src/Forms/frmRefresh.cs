@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Resources;
 using mivatix.common;
 using mivatix.common.Forms;
-using mivatix.common.Events;
 using WifiManager.Resources;
 
 
