@@ -145,6 +145,42 @@ namespace Tests
         }
 
         [Fact]
+        public void WindowsBranchListsAndConnectsThroughTheWifiStandIn()
+        {
+            string home = EnvironmentTests.TemporaryHome();
+            string networks = Path.Combine(home, "networks.txt");
+            File.WriteAllText(networks, "Farm;80;\nOffice;100;secret123\n");
+            Environment.SetEnvironmentVariable("MIVATIX_WIFI_NETWORKS", networks);
+            var form = new frmMain(new Controller(false));
+            try
+            {
+                form.Show();
+                Application.DoEvents();
+                // The branch that frmMain_Load takes on Windows.
+                typeof(frmMain).GetMethod("InitWifiManagerData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
+
+                var tree = Find<TreeView>(form, "trvHotspots");
+                Assert.Equal(new[] { "80%    Farm", "100%   Office" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.True(tree.Enabled);
+
+                var status = Find<Label>(form, "lblConnectionStatus");
+                Find<Button>(form, "btnConnect").Enabled = true;
+                Find<Button>(form, "btnConnect").PerformClick();
+                for (int i = 0; i < 100 && status.Text != "Farm"; i++)
+                {
+                    Application.DoEvents();
+                    Thread.Sleep(20);
+                }
+                Assert.Equal("Farm", status.Text);
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("MIVATIX_WIFI_NETWORKS", null);
+                form.Dispose();
+            }
+        }
+
+        [Fact]
         public void SettingsKeepDefaultsForBadEntriesAndSaveTheirThreeValues()
         {
             string file = Path.Combine(EnvironmentTests.TemporaryHome(), Constants.FILE_SETTINGS);
