@@ -172,6 +172,11 @@ namespace Tests
                     Thread.Sleep(20);
                 }
                 Assert.Equal("Farm", status.Text);
+
+                // The scan ends on a thread of its own; the window must still be there for it.
+                var scan = System.Diagnostics.Stopwatch.StartNew();
+                while (scan.ElapsedMilliseconds < 1500)
+                    Application.DoEvents();
             }
             finally
             {
