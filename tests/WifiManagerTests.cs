@@ -22,7 +22,7 @@ namespace Tests
             return (T)parent.Controls.Find(name, true).Single();
         }
 
-        static IEnumerable<T> All<T>(Control parent) where T : Control
+        internal static IEnumerable<T> All<T>(Control parent) where T : Control
         {
             foreach (Control child in parent.Controls)
             {
@@ -234,23 +234,12 @@ namespace Tests
         void Press(params string[] keys)
         {
             foreach (string key in keys)
-                All<KeyboardButton>(keyboard).First(b => b.Text == key && b.Visible).PerformClick();
+                WifiManagerTests.All<KeyboardButton>(keyboard).First(b => b.Text == key && b.Visible).PerformClick();
         }
 
         string Input
         {
-            get { return All<MaskedTextBox>(keyboard).Single().Text; }
-        }
-
-        static IEnumerable<T> All<T>(Control parent) where T : Control
-        {
-            foreach (Control child in parent.Controls)
-            {
-                if (child is T match)
-                    yield return match;
-                foreach (T inner in All<T>(child))
-                    yield return inner;
-            }
+            get { return WifiManagerTests.All<MaskedTextBox>(keyboard).Single().Text; }
         }
 
         [Fact]
@@ -288,7 +277,7 @@ namespace Tests
         public void IntegersHaveNoSeparatorKey()
         {
             Show(new KeyboardSetup { Type = KeyboardType.Numeric, Minimum = 0, Maximum = 100 });
-            Assert.DoesNotContain(All<KeyboardButton>(keyboard), b => b.Text == "." && b.Visible);
+            Assert.DoesNotContain(WifiManagerTests.All<KeyboardButton>(keyboard), b => b.Text == "." && b.Visible);
             Press("4", "2");
             Assert.Equal(42.0, keyboard.Result);
         }
@@ -298,7 +287,7 @@ namespace Tests
         {
             var list = new List<string> { "Alpha", "Beta", "Almond" };
             Show(new KeyboardSetup { Type = KeyboardType.AlphaNumeric, List = list, AllowListModification = true });
-            var box = All<CustomListbox>(keyboard).Single();
+            var box = WifiManagerTests.All<CustomListbox>(keyboard).Single();
             Assert.Equal(3, box.Items.Count);
 
             Press("a", "l");
