@@ -70,8 +70,7 @@ namespace Tests
             {
                 float shown = UnitConverter.Convert(2.5f, unit, out string label, 1);
                 Assert.EndsWith(" " + UnitConverter.GetUoM(unit), label);
-                if (unit != SpeedUnit.InchPerSecond)
-                    Assert.Equal(2.5f, UnitConverter.Invert(shown, unit), 3);
+                Assert.Equal(2.5f, UnitConverter.Invert(shown, unit), 3);
             }
             foreach (LengthUnit unit in Enum.GetValues(typeof(LengthUnit)))
             {
@@ -93,6 +92,9 @@ namespace Tests
             }
             UnitConverter.Convert(2.5f, SpeedUnit.KilometerPerHour, out string kmh, 1);
             Assert.Equal("9,0 km/h", kmh);
+            UnitConverter.Convert(2.5f, SpeedUnit.InchPerSecond, out string ips, 1);
+            Assert.Equal("98.4 in/s", ips);
+            Assert.Equal(2.5f, UnitConverter.Invert(98.425f, SpeedUnit.InchPerSecond), 3);
             UnitConverter.Convert(20f, TemperatureUnit.Fahrenheit, out string fahrenheit, 0);
             Assert.Equal("68 " + UnitConverter.GetUoM(TemperatureUnit.Fahrenheit), fahrenheit);
         }

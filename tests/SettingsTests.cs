@@ -18,10 +18,16 @@ namespace Tests
             settings.OfftrackErrorReference = 2;
             settings.Guidance.Aux = GuidanceType.SideShift;
             settings.Implement.Name = "Plough 5";
+            settings.Nmea2.Interval = 0.25f;
+            settings.Registration.Var1 = VariableInputField.GpsSpeed;
+            var doc = new XmlDocument();
+            XmlElement machine = settings.ToXmlElement(doc);
+            machine.PrependChild(doc.CreateComment("profile"));
+            machine["registration"].PrependChild(doc.CreateComment("fields"));
 
             var errors = new List<SettingsErrorHandler.SettingsError>();
             var loaded = new MachineSettings();
-            loaded.FromXmlElement(settings.ToXmlElement(new XmlDocument()), errors);
+            loaded.FromXmlElement(machine, errors);
 
             Assert.Empty(errors);
             Assert.True(loaded.AutoEnableTwin);
@@ -29,6 +35,8 @@ namespace Tests
             Assert.Equal(2, loaded.OfftrackErrorReference);
             Assert.Equal(GuidanceType.SideShift, loaded.Guidance.Aux);
             Assert.Equal("Plough 5", loaded.Implement.Name);
+            Assert.Equal(0.25f, loaded.Nmea2.Interval);
+            Assert.Equal(VariableInputField.GpsSpeed, loaded.Registration.Var1);
         }
 
         [Fact]

@@ -65,13 +65,14 @@ namespace Mivatix.Common
         }
 
         /// <summary>
-        /// Every child is cast to XmlElement, so a comment or text node inside the root throws
-        /// InvalidCastException here.
+        /// A comment or text node inside the root is skipped.
         /// </summary>
         public void FromXmlElement(XmlNode node, List<SettingsError> errors)
         {
             for (int i = 0; i < node.ChildNodes.Count; i++)
             {
+                if (node.ChildNodes[i].GetType() != typeof(XmlElement))
+                    continue;
                 XmlElement __element = (XmlElement)node.ChildNodes[i];
                 string __elementName = __element.Name.ToLower();
                 string __elementValue = __element.InnerText;

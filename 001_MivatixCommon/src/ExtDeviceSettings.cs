@@ -176,7 +176,7 @@ namespace Mivatix.Common
         /// </summary>
         public void SetDefaults()
         {
-            // StoreActualRate is not reset here and keeps its current value.
+            StoreActualRate = false;
             Type = ExtDevType.Teejet844;
             Scale = 1.0F;
             Port = "COM1";

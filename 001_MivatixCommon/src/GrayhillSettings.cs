@@ -57,10 +57,11 @@ namespace Mivatix.Common
 
             for (int i = 0; i < node.ChildNodes.Count; i++)
             {
+                // A comment or text node is skipped.
+                if (node.ChildNodes[i].GetType() != typeof(XmlElement))
+                    continue;
                 Configuration __conf;
                 __conf = new Configuration();
-                // Every child is cast to XmlElement, so a comment or text node throws
-                // InvalidCastException.
                 XmlElement __root = (XmlElement)node.ChildNodes[i];
 
                 __stringValue = __root.GetAttribute("A");

@@ -39,9 +39,9 @@ namespace Mivatix.Common
             node.AppendChild(node2);
 
             node2 = doc.CreateElement("interval");
-            // Invariant culture with one decimal keeps the file readable on any locale; an
-            // interval of 0.25 is saved and reloaded as 0.3.
-            node2.InnerText = Interval.ToString("F1", CultureInfo.InvariantCulture);
+            // Invariant culture keeps the file readable on any locale; an interval of 0.25 is
+            // saved and reloaded as 0.25.
+            node2.InnerText = Interval.ToString(CultureInfo.InvariantCulture);
             node.AppendChild(node2);
 
             node2 = doc.CreateElement("message");

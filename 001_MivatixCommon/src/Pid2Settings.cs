@@ -29,12 +29,11 @@ namespace Mivatix.Common
         public XmlElement ToXmlElement(XmlDocument doc)
         {
             var result = doc.CreateElement("pid2");
-            // The gains are rounded to two decimals when saved. For example, 0.645 is reloaded as
-            // about 0.65, so finer tuning does not survive a save.
-            result.SetAttribute("A", pGain.ToString("F2", CultureInfo.InvariantCulture));
-            result.SetAttribute("B", iGain.ToString("F2", CultureInfo.InvariantCulture));
-            result.SetAttribute("C", dGain.ToString("F2", CultureInfo.InvariantCulture));
-            result.SetAttribute("D", iMax.ToString("F2", CultureInfo.InvariantCulture));
+            // The gains are saved in full, so 0.645 is reloaded as 0.645.
+            result.SetAttribute("A", pGain.ToString(CultureInfo.InvariantCulture));
+            result.SetAttribute("B", iGain.ToString(CultureInfo.InvariantCulture));
+            result.SetAttribute("C", dGain.ToString(CultureInfo.InvariantCulture));
+            result.SetAttribute("D", iMax.ToString(CultureInfo.InvariantCulture));
             return result;
         }
 

@@ -84,9 +84,8 @@ namespace Mivatix.Common
                             Port = (string)ValidateSetting(this, value, name, Port, errors);
                             break;
                         case "satel_frequency":                            
-                            // Parsed without ValidateSetting, so a bad number throws rather than
-                            // being added to errors.
-                            parseSatelFrequencies(value);
+                            // A bad number is added to errors and read as 0.
+                            parseSatelFrequencies(value, name, errors);
                             break;
                         case "input_type":
                             InputType = (DiffCorrType)ValidateSetting(this, value, name, InputType, errors);
@@ -102,16 +101,15 @@ namespace Mivatix.Common
             }
         }
 
-        private void parseSatelFrequencies(string value)
+        private void parseSatelFrequencies(string value, string name, List<SettingsError> errors)
         {
-            // Splits on single spaces only; a double space gives an empty entry that float.Parse
-            // rejects. An empty element also yields one empty entry.
-            string[] values = value.Split(' ');
+            // Empty entries, from a double space or an empty element, are skipped.
+            string[] values = value.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             SatelFrequencies = new float[values.Length];
 
             for(int i=0; i<values.Length; i++)
             {
-                SatelFrequencies[i] = float.Parse(values[i], CultureInfo.InvariantCulture);
+                SatelFrequencies[i] = (float)ValidateSetting(this, values[i], name, 0f, errors);
             }
         }
 

@@ -66,6 +66,8 @@ namespace Mivatix.Common
 
       for (int i = 0; i < node.ChildNodes.Count; i++)
       {
+        if (node.ChildNodes[i].GetType() != typeof(XmlElement))
+          continue;
         var subElement = (XmlElement)node.ChildNodes[i];
         string name = subElement.Name;
         string value = subElement.InnerText;

@@ -865,6 +865,8 @@ namespace Mivatix.Common
             // them. Until then, the empty string is passed.
             for (int i = 0; i <= childCount - 1; i++)
             {
+                if (node.ChildNodes[i].GetType() != typeof(XmlElement))
+                    continue;
                 childNode = (XmlElement)node.ChildNodes[i];
                 // The match ignores case, so "Tractor" and "tractor" both count. Any element name
                 // not listed here is skipped, and the setting it would have filled keeps its

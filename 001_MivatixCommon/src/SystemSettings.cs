@@ -59,6 +59,7 @@ namespace Mivatix.Common
             Cursor = false;
             BinLog = false;
             BinLogInterval = 100;
+            BinLogMessages = 0;
             CanHardware = CanManufacturer.UNKNOWN;
             CanLog = true;
             BlfLog = false;
@@ -158,11 +159,12 @@ namespace Mivatix.Common
 
         public void FromXmlElement(XmlNode node, List<SettingsError> errors)
         {
-            // Every child is cast straight to XmlElement, so a comment or text node directly under
-            // this element throws InvalidCastException; VRASettings and ExternalEventSettings
-            // check the node type first instead.
+            // A comment or text node directly under this element is skipped, as in VRASettings and
+            // ExternalEventSettings.
             for (int i = 0; i < node.ChildNodes.Count; i++)
             {
+                if (node.ChildNodes[i].GetType() != typeof(XmlElement))
+                    continue;
                 XmlElement element = (XmlElement)node.ChildNodes[i];
                 // Element names are matched case-insensitively here, unlike ExternalEventSettings,
                 // which compares names exactly.
@@ -262,7 +264,9 @@ namespace Mivatix.Common
         {
             for (int i = 0; i < node.ChildNodes.Count; i++)
             {
-                // Same unchecked cast as in FromXmlElement: a non-element child throws.
+                // As in FromXmlElement, a non-element child is skipped.
+                if (node.ChildNodes[i].GetType() != typeof(XmlElement))
+                    continue;
                 XmlElement element = (XmlElement)node.ChildNodes[i];
                 string lower = element.Name.ToLower();
                 string innerText = element.InnerText;

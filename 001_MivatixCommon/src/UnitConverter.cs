@@ -21,8 +21,7 @@ namespace Mivatix.Common
             float val;
             CultureInfo culture;
 
-            // An enum value with no case, such as MeterPerSecond or InchPerSecond, is returned
-            // unchanged, yet GetUoM still labels it with its own unit.
+            // MeterPerSecond has no case and is returned unchanged.
             switch (dest)
             {
                 case SpeedUnit.MeterPerHour:
@@ -53,6 +52,13 @@ namespace Mivatix.Common
                 {
                     culture = new CultureInfo("en-US");
                     val = (float)(value * 141732.283);
+                    break;
+                }
+
+                case SpeedUnit.InchPerSecond:
+                {
+                    culture = new CultureInfo("en-US");
+                    val = (float)(value * 39.3700787);
                     break;
                 }
 
@@ -294,6 +300,11 @@ namespace Mivatix.Common
                 case SpeedUnit.InchPerHour:
                 {
                     return (float)(value / 141732.283);
+                }
+
+                case SpeedUnit.InchPerSecond:
+                {
+                    return (float)(value / 39.3700787);
                 }
 
                 case SpeedUnit.FeetPerHour:
