@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Text.RegularExpressions;
-using System.Threading;
 using Mivatix.Lic;
 using Xunit;
 
@@ -58,16 +57,21 @@ namespace Tests
             Assert.False(manager.SyncSystemTime(new DateTime(1999, 12, 31)));
 
             // date and hwclock are recording scripts here: this machine's clock is never changed.
+            // date records the time it would set, in seconds since 1970, read in a zone two hours
+            // east of UTC.
             string folder = Directory.CreateDirectory(Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString())).FullName;
             string record = Path.Combine(folder, "record");
             foreach (string command in new[] { "date", "hwclock" })
             {
                 string script = Path.Combine(folder, command);
-                File.WriteAllText(script, "#!/bin/bash\necho \"" + command + " $*\" >> '" + record + "'\n");
+                string line = command == "date" ? "date $(/bin/date \"${@/#-s/-d}\" +%s)" : command + " $*";
+                File.WriteAllText(script, "#!/bin/bash\necho \"" + line + "\" >> '" + record + "'\n");
                 Process.Start("chmod", "+x '" + script + "'").WaitForExit();
             }
             string path = Environment.GetEnvironmentVariable("PATH");
             Environment.SetEnvironmentVariable("PATH", folder + ":" + path);
+            string zone = Environment.GetEnvironmentVariable("TZ");
+            Environment.SetEnvironmentVariable("TZ", "XYZ-2");
             try
             {
                 var which = new Process { StartInfo = new ProcessStartInfo("/bin/bash", "-c \"command -v date\"") { UseShellExecute = false, RedirectStandardOutput = true } };
@@ -75,16 +79,15 @@ namespace Tests
                 Assert.Equal(Path.Combine(folder, "date"), which.StandardOutput.ReadToEnd().Trim());
                 which.WaitForExit();
 
-                Assert.True(manager.SyncSystemTime(new DateTime(2031, 5, 6, 7, 8, 9)));
-                for (int i = 0; i < 50 && (!File.Exists(record) || File.ReadAllLines(record).Length < 2); i++)
-                    Thread.Sleep(100);
-                string[] lines = File.ReadAllLines(record);
-                Assert.Contains("date -s 2031-05-06 07:08:09", lines);
-                Assert.Contains("hwclock -w", lines);
+                var utc = new DateTime(2031, 5, 6, 7, 8, 9, DateTimeKind.Utc);
+                Assert.True(manager.SyncSystemTime(utc));
+                string seconds = ((long)(utc - new DateTime(1970, 1, 1, 0, 0, 0, DateTimeKind.Utc)).TotalSeconds).ToString();
+                Assert.Equal(new[] { "date " + seconds, "hwclock -w" }, File.ReadAllLines(record));
             }
             finally
             {
                 Environment.SetEnvironmentVariable("PATH", path);
+                Environment.SetEnvironmentVariable("TZ", zone);
                 Directory.Delete(folder, true);
             }
         }

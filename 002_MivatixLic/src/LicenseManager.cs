@@ -77,7 +77,9 @@ namespace Mivatix.Lic {
 				return false;
 			}
 			if (isWindows) {
-				WindowsToolkit.SyncSystemTime(gpsUtcTime);
+				if (!WindowsToolkit.SyncSystemTime(gpsUtcTime)) {
+					return false;
+				}
 			} else {
 				LinuxToolkit.SyncSystemTime(gpsUtcTime);
 			}

@@ -44,14 +44,18 @@ namespace Mivatix.Lic {
 			Process proc = new Process();
 			proc.StartInfo = new ProcessStartInfo {
 				FileName = "/bin/bash",
-				Arguments = string.Format("-c \"date -s '{0:yyyy-MM-dd HH:mm:ss}'\"", gpsUtcTime),
+				// -u: the time given is UTC, whatever the system time zone.
+				Arguments = string.Format("-c \"date -u -s '{0:yyyy-MM-dd HH:mm:ss}'\"", gpsUtcTime),
 				UseShellExecute = false,
 			};
-			// The process is not awaited. hwclock may start before date has finished.
+			// hwclock starts only after date has finished.
 			proc.Start();
+			proc.WaitForExit();
 			// Running hwclock to synchronize Hardware clock
 			proc.StartInfo.Arguments = "-c \"hwclock -w\"";
 			proc.Start();
+			proc.WaitForExit();
+			proc.Dispose();
 		}
 
 		public static string Version() {
