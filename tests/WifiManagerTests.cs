@@ -149,7 +149,7 @@ namespace Tests
         {
             string home = EnvironmentTests.TemporaryHome();
             string networks = Path.Combine(home, "networks.txt");
-            File.WriteAllText(networks, "Farm;80;\nOffice;100;secret123\n");
+            File.WriteAllText(networks, "Field;60;\nFarm;80;\n");
             Environment.SetEnvironmentVariable("MIVATIX_WIFI_NETWORKS", networks);
             var form = new frmMain(new Controller(false));
             try
@@ -160,11 +160,19 @@ namespace Tests
                 typeof(frmMain).GetMethod("InitWifiManagerData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
 
                 var tree = Find<TreeView>(form, "trvHotspots");
-                Assert.Equal(new[] { "80%    Farm", "100%   Office" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(new[] { "60%    Field", "80%    Farm" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
                 Assert.True(tree.Enabled);
 
+                // Connect with no network checked connects to none; then the user checks Farm.
                 var status = Find<Label>(form, "lblConnectionStatus");
+                string before = status.Text;
                 Find<Button>(form, "btnConnect").Enabled = true;
+                Find<Button>(form, "btnConnect").PerformClick();
+                Application.DoEvents();
+                Assert.Equal(before, status.Text);
+                typeof(frmMain).GetMethod("trvHotspots_OnNodeMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(form, new object[] { tree, new TreeNodeMouseClickEventArgs(tree.Nodes[1], MouseButtons.Left, 1, 60, 5) });
+                Assert.True(tree.Nodes[1].Checked);
                 Find<Button>(form, "btnConnect").PerformClick();
                 for (int i = 0; i < 100 && status.Text != "Farm"; i++)
                 {

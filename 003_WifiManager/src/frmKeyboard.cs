@@ -238,6 +238,8 @@ namespace WifiManager
         /// </summary>
         private void InitAlphabeticFlowPanel1()
         {
+            for (int i = flpAlphabetic1.Controls.Count - 1; i >= 0; i--)
+                flpAlphabetic1.Controls[i].Dispose();
             flpAlphabetic1.Controls.Clear();
 
             string[] letters = GetLetterLayout();
@@ -280,6 +282,8 @@ namespace WifiManager
 
         private void InitAlphabeticFlowPanel2()
         {
+            for (int i = flpAlphabetic2.Controls.Count - 1; i >= 0; i--)
+                flpAlphabetic2.Controls[i].Dispose();
             flpAlphabetic2.Controls.Clear();
 
             KeyboardButton kbtnAZERTY_QWERTY = new KeyboardButton(string.Empty, 50, 50, "0033.png");
@@ -324,6 +328,8 @@ namespace WifiManager
         /// </summary>
         private void InitNumericFlowPanel1()
         {
+            for (int i = flpNumeric1.Controls.Count - 1; i >= 0; i--)
+                flpNumeric1.Controls[i].Dispose();
             flpNumeric1.Controls.Clear();
 
             for (int i = 9; i > 0; i--)
@@ -353,6 +359,8 @@ namespace WifiManager
 
         private void InitNumericFlowPanel2()
         {
+            for (int i = flpNumeric2.Controls.Count - 1; i >= 0; i--)
+                flpNumeric2.Controls[i].Dispose();
             flpNumeric2.Controls.Clear();
 
             KeyboardButton kbtnOk = new KeyboardButton(string.Empty, 50, 50, "pConfirm.png");

@@ -39,7 +39,7 @@ namespace WifiManager.Components {
         public override string Text {
             get {
                 string text = !String.IsNullOrEmpty(resourceName) ? Controller.GetResourceString(resourceName) : Controller.GetResourceString(Name);
-                if (String.IsNullOrEmpty(text) || text == Name)
+                if (String.IsNullOrEmpty(text) || text == Name || text == resourceName)
                     text = base.Text;
                 return text;
             }

@@ -133,10 +133,14 @@ namespace WifiManager.Forms
       LinearGradientBrush backgroundBrush = new LinearGradientBrush(new RectangleF(0, 0, Width, Height),
           Color.MidnightBlue, Color.DodgerBlue, LinearGradientMode.Vertical);
       if (controller.UseSelvodexLayout)
+      {
+        backgroundBrush.Dispose();
         backgroundBrush = new LinearGradientBrush(new RectangleF(0, 0, Width, Height),
           Color.Maroon, Color.Red, LinearGradientMode.Vertical);
+      }
 
       e.Graphics.FillRectangle(backgroundBrush, new RectangleF(0, 0, Width, Height));
+      backgroundBrush.Dispose();
     }
 
     /// <summary>
@@ -483,8 +487,9 @@ namespace WifiManager.Forms
 
       var selected = string.Empty;
 
+      // The name alone, without the signal strength in front of it, which a rescan may change.
       foreach (TreeNode n in trvHotspots.Nodes)
-        if (n.Checked) selected = n.Text;
+        if (n.Checked) selected = n.Text.Substring(n.Text.IndexOf('%') + 1).TrimStart();
 
       accessPoint = wifi.GetAccessPoints();
 
@@ -500,7 +505,7 @@ namespace WifiManager.Forms
         {
           t = new TreeNode(s.SignalStrength + "%    " + s.Name);
         }
-        if (selected == t.Text)
+        if (selected == s.Name)
         {
           CheckNode(t, true);
           lblConnectionStatus.Text = wifi.connected_network();
@@ -546,10 +551,14 @@ namespace WifiManager.Forms
 
     private void ConnectToWifiNetwork()
     {
-      int i = 0;
+      int i = -1;
 
       foreach (TreeNode n in trvHotspots.Nodes)
         if (n.Checked) i = n.Index;
+
+      // No network is checked: there is nothing to connect to.
+      if (i == -1)
+        return;
 
       selectedAP = accessPoint[i];
 

@@ -211,6 +211,7 @@ namespace WifiManager.Forms
                 colorFrom,
                 LinearGradientMode.Vertical);
             e.Graphics.FillRectangle(lb, new RectangleF(0, 0, panel1.Width, panel1.Height));
+            lb.Dispose();
         }
 
         /// <summary>

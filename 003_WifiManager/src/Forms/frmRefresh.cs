@@ -44,12 +44,13 @@ namespace WifiManager.Forms
 
             this.useSelvodexLayout = isSelvodex;
 
-            // The 10000 ms interval is the 10-second auto-close. This timer is not added to
-            // components, so Dispose does not release it.
-            timer1 = new Timer();
+            // The 10000 ms interval is the 10-second auto-close. It stops when the form closes
+            // by any way, and Dispose releases it with components.
+            timer1 = new Timer(components);
             timer1.Tick += new EventHandler(timerTick);
             timer1.Interval = 10000;
             timer1.Start();
+            FormClosed += (sender, e) => timer1.Stop();
         }
 
         #endregion
@@ -84,6 +85,7 @@ namespace WifiManager.Forms
                 colorFrom,
                 LinearGradientMode.Vertical);
             e.Graphics.FillRectangle(lb, new RectangleF(0, 0, panel1.Width, panel1.Height));
+            lb.Dispose();
         }
 
         private void frmBase_Load(object sender, EventArgs e)
