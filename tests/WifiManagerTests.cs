@@ -149,7 +149,7 @@ namespace Tests
         {
             string home = EnvironmentTests.TemporaryHome();
             string networks = Path.Combine(home, "networks.txt");
-            File.WriteAllText(networks, "Field;60;\nFarm;80;\n");
+            File.WriteAllText(networks, "Field;60;\nFarm;80;\nOffice;90;secret123\n");
             Environment.SetEnvironmentVariable("MIVATIX_WIFI_NETWORKS", networks);
             var form = new frmMain(new Controller(false));
             try
@@ -160,7 +160,7 @@ namespace Tests
                 typeof(frmMain).GetMethod("InitWifiManagerData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(form, null);
 
                 var tree = Find<TreeView>(form, "trvHotspots");
-                Assert.Equal(new[] { "60%    Field", "80%    Farm" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
+                Assert.Equal(new[] { "60%    Field", "80%    Farm", "90%    Office" }, tree.Nodes.Cast<TreeNode>().Select(n => n.Text));
                 Assert.True(tree.Enabled);
 
                 // Connect with no network checked connects to none; then the user checks Farm.
@@ -170,8 +170,8 @@ namespace Tests
                 Find<Button>(form, "btnConnect").PerformClick();
                 Application.DoEvents();
                 Assert.Equal(before, status.Text);
-                typeof(frmMain).GetMethod("trvHotspots_OnNodeMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
-                    .Invoke(form, new object[] { tree, new TreeNodeMouseClickEventArgs(tree.Nodes[1], MouseButtons.Left, 1, 60, 5) });
+                var click = typeof(frmMain).GetMethod("trvHotspots_OnNodeMouseClick", BindingFlags.Instance | BindingFlags.NonPublic);
+                click.Invoke(form, new object[] { tree, new TreeNodeMouseClickEventArgs(tree.Nodes[1], MouseButtons.Left, 1, 60, 5) });
                 Assert.True(tree.Nodes[1].Checked);
                 Find<Button>(form, "btnConnect").PerformClick();
                 for (int i = 0; i < 100 && status.Text != "Farm"; i++)
@@ -179,6 +179,23 @@ namespace Tests
                     Application.DoEvents();
                     Thread.Sleep(20);
                 }
+                Assert.Equal("Farm", status.Text);
+
+                // Office asks for its password; a password typed and then cancelled is not used.
+                click.Invoke(form, new object[] { tree, new TreeNodeMouseClickEventArgs(tree.Nodes[2], MouseButtons.Left, 1, 60, 5) });
+                var cancel = new System.Windows.Forms.Timer { Interval = 100 };
+                cancel.Tick += (sender, e) =>
+                {
+                    cancel.Stop();
+                    var keyboard = Application.OpenForms.OfType<frmKeyboard>().Single();
+                    foreach (string key in new[] { "s", "e", "c", "r", "e", "t", "1", "2", "3" })
+                        All<KeyboardButton>(keyboard).First(b => b.Text == key && b.Visible).PerformClick();
+                    ((KeyboardButton)Find<FlowLayoutPanel>(keyboard, "flpAlphabetic2").Controls[6]).PerformClick();
+                };
+                cancel.Start();
+                Find<Button>(form, "btnConnect").PerformClick();
+                Thread.Sleep(200);
+                Application.DoEvents();
                 Assert.Equal("Farm", status.Text);
 
                 // The scan ends on a thread of its own; the window must still be there for it.

@@ -579,7 +579,9 @@ namespace WifiManager.Forms
         s.Comment = "Wifi password";
         s.AllowRussian = true;
         _frmKeyboard.SetLayout(s);
-        _frmKeyboard.ShowDialog();
+        // Cancel connects to nothing, whatever was typed.
+        if (_frmKeyboard.ShowDialog() != DialogResult.OK)
+          return;
         string password = _frmKeyboard.Result.ToString();
 
         if (!string.IsNullOrEmpty(password))
