@@ -77,9 +77,7 @@ namespace Mivatix.Lic {
 				return false;
 			}
 			if (isWindows) {
-				if (!WindowsToolkit.SyncSystemTime(gpsUtcTime)) {
-					return false;
-				}
+				WindowsToolkit.SyncSystemTime(gpsUtcTime);
 			} else {
 				LinuxToolkit.SyncSystemTime(gpsUtcTime);
 			}

@@ -63,15 +63,15 @@ namespace Mivatix.Lic {
 			}
 		}
 
-		public static bool SyncSystemTime(System.DateTime gpsUtcTime) {
+		public static void SyncSystemTime(System.DateTime gpsUtcTime) {
 			// SetSystemTime expects UTC, which matches the GPS UTC time passed in.
 			SystemTime syncTime = new SystemTime(gpsUtcTime);
 			SystemTime noSyncTime = new SystemTime();
 			// The current time is read but not used afterwards.
 			Win32GetSystemTime(ref noSyncTime);
 
-			// requires Windows SE_SYSTEMTIME_NAME privilege; false when the clock was not set
-			return Win32SetSystemTime(ref syncTime);
+			// requires Windows SE_SYSTEMTIME_NAME privilege
+			Win32SetSystemTime(ref syncTime);
 		}
 
 		public static string Version() {
