@@ -238,8 +238,7 @@ namespace WifiManager
         /// </summary>
         private void InitAlphabeticFlowPanel1()
         {
-            for (int i = flpAlphabetic1.Controls.Count - 1; i >= 0; i--)
-                flpAlphabetic1.Controls[i].Dispose();
+            DisposeKeys(flpAlphabetic1);
             flpAlphabetic1.Controls.Clear();
 
             string[] letters = GetLetterLayout();
@@ -282,8 +281,7 @@ namespace WifiManager
 
         private void InitAlphabeticFlowPanel2()
         {
-            for (int i = flpAlphabetic2.Controls.Count - 1; i >= 0; i--)
-                flpAlphabetic2.Controls[i].Dispose();
+            DisposeKeys(flpAlphabetic2);
             flpAlphabetic2.Controls.Clear();
 
             KeyboardButton kbtnAZERTY_QWERTY = new KeyboardButton(string.Empty, 50, 50, "0033.png");
@@ -328,8 +326,7 @@ namespace WifiManager
         /// </summary>
         private void InitNumericFlowPanel1()
         {
-            for (int i = flpNumeric1.Controls.Count - 1; i >= 0; i--)
-                flpNumeric1.Controls[i].Dispose();
+            DisposeKeys(flpNumeric1);
             flpNumeric1.Controls.Clear();
 
             for (int i = 9; i > 0; i--)
@@ -359,8 +356,7 @@ namespace WifiManager
 
         private void InitNumericFlowPanel2()
         {
-            for (int i = flpNumeric2.Controls.Count - 1; i >= 0; i--)
-                flpNumeric2.Controls[i].Dispose();
+            DisposeKeys(flpNumeric2);
             flpNumeric2.Controls.Clear();
 
             KeyboardButton kbtnOk = new KeyboardButton(string.Empty, 50, 50, "pConfirm.png");
@@ -378,6 +374,15 @@ namespace WifiManager
             KeyboardButton kbtnBackspace = new KeyboardButton(string.Empty, 50, 50, "0049.png");
             kbtnBackspace.Click += new EventHandler(Back_Click);
             flpNumeric2.Controls.Add(kbtnBackspace);
+        }
+
+        /// <summary>
+        /// Releases the keys of a panel before it is rebuilt; disposing a key also removes it.
+        /// </summary>
+        private static void DisposeKeys(Control panel)
+        {
+            for (int i = panel.Controls.Count - 1; i >= 0; i--)
+                panel.Controls[i].Dispose();
         }
 
         private string FormatUnit(string value)
