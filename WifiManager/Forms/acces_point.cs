@@ -1,6 +1,6 @@
 using System.Resources;
 using System.Windows.Forms;
-using mivatix.common.Forms;
+using Mivatix.Common.Forms;
 using WifiManager.Resources;
 namespace WifiManager.Forms
 {

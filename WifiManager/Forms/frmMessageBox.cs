@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Resources;
-using mivatix.common.Forms;
+using Mivatix.Common.Forms;
 
 namespace WifiManager.Forms
 {

@@ -4,8 +4,8 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 using System.Resources;
-using mivatix.common;
-using mivatix.common.Forms;
+using Mivatix.Common;
+using Mivatix.Common.Forms;
 using WifiManager.Resources;
 
 

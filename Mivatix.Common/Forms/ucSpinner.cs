@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
 
-namespace mivatix.common.Forms
+namespace Mivatix.Common.Forms
 {
 	/// <summary>
 	/// Busy spinner: a ring of Segments segments whose bright segment moves on one step each timer
