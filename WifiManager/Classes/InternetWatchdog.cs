@@ -100,8 +100,8 @@ namespace WifiManager.Classes {
                 }
             }
             stopwatch.Stop();
-            // Also reached when EndConnect throws, as that exception skips this line, so a refused
-            // connection leaves the previous delay in place.
+            // Not reached when EndConnect throws, so a refused connection leaves the previous delay
+            // in place.
             NetworkDelay = ((float)stopwatch.ElapsedMilliseconds / 1000);
         }
 

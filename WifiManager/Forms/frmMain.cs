@@ -50,10 +50,10 @@ namespace WifiManager.Forms
     private PictureBox pctOnline;
     private Label lblHeader;
     private Label lblVersion;
-    private Label customLabel2;
+    private Label lblConnectedTo;
     private Label lblConnectionStatus;
     private Label lblMacAddress;
-    private Label lblMacAddress_1;
+    private Label lblMacAddressCaption;
     private Label lblOnline;
     private Label lblNotAvailable;
     frmRefresh RefreshScreen;
@@ -106,8 +106,8 @@ namespace WifiManager.Forms
         btnDemo.Visible = false;
         btnActivate.Visible = false;
         lblMacAddress.Visible = false;
-        lblMacAddress_1.Visible = false;
-        customLabel2.Visible = false;
+        lblMacAddressCaption.Visible = false;
+        lblConnectedTo.Visible = false;
         lblConnectionStatus.Visible = false;
         btnRefresh.Enabled = false;
         lblNotAvailable.Visible = true;
@@ -329,7 +329,7 @@ namespace WifiManager.Forms
         {
           UpdateTreeViewCurrentConnection();
 
-          if (e.NewStatus.notificationCode == 7)
+          if (e.NewStatus.notificationCode == WifiStatus.ScanComplete)
           {
             RefreshScreen.Close();
           }
@@ -339,11 +339,11 @@ namespace WifiManager.Forms
           trvHotspots.Nodes.Clear();
         }
 
-        if (e.NewStatus.notificationCode == 10)
+        if (e.NewStatus.notificationCode == WifiStatus.ConnectionComplete)
         {
           btnConnect.Image = Properties.Resources.globeconnect4;
         }
-        if (e.NewStatus.notificationCode == 21)
+        if (e.NewStatus.notificationCode == WifiStatus.Disconnected)
         {
           btnConnect.Image = Properties.Resources.globeconnect3;
           lblConnectionStatus.Text = "Disconnected";
@@ -424,7 +424,7 @@ namespace WifiManager.Forms
           btnActivate.Visible = false;
           btnDemo.Visible = false;
           btnRefresh.Enabled = true;
-          lblMacAddress_1.Visible = false;
+          lblMacAddressCaption.Visible = false;
           lblMacAddress.Visible = false;
         }
         else
@@ -438,7 +438,7 @@ namespace WifiManager.Forms
       {
         btnActivate.Visible = false;
         btnDemo.Visible = false;
-        lblMacAddress_1.Visible = false;
+        lblMacAddressCaption.Visible = false;
         lblMacAddress.Visible = false;
         InitializeWifi();
         InitializeConnection();
@@ -768,12 +768,12 @@ namespace WifiManager.Forms
       btnExit = new System.Windows.Forms.Button();
       btnDemo = new System.Windows.Forms.Button();
       lblOnline = new System.Windows.Forms.Label();
-      lblMacAddress_1 = new System.Windows.Forms.Label();
+      lblMacAddressCaption = new System.Windows.Forms.Label();
       lblMacAddress = new System.Windows.Forms.Label();
       btnActivate = new System.Windows.Forms.Button();
       lblConnectionStatus = new System.Windows.Forms.Label();
       btnConnect = new System.Windows.Forms.Button();
-      customLabel2 = new System.Windows.Forms.Label();
+      lblConnectedTo = new System.Windows.Forms.Label();
       lblVersion = new System.Windows.Forms.Label();
       btnHelp = new System.Windows.Forms.Button();
       btnRefresh = new System.Windows.Forms.Button();
@@ -854,12 +854,12 @@ namespace WifiManager.Forms
       pnlActions.Controls.Add(btnDemo);
       pnlActions.Controls.Add(lblOnline);
       pnlActions.Controls.Add(pctOnline);
-      pnlActions.Controls.Add(lblMacAddress_1);
+      pnlActions.Controls.Add(lblMacAddressCaption);
       pnlActions.Controls.Add(lblMacAddress);
       pnlActions.Controls.Add(btnActivate);
       pnlActions.Controls.Add(lblConnectionStatus);
       pnlActions.Controls.Add(btnConnect);
-      pnlActions.Controls.Add(customLabel2);
+      pnlActions.Controls.Add(lblConnectedTo);
       pnlActions.Controls.Add(lblVersion);
       pnlActions.Controls.Add(pnlLogo);
       pnlActions.Controls.Add(btnHelp);
@@ -943,16 +943,16 @@ namespace WifiManager.Forms
       lblOnline.Text = "Online";
       lblOnline.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
       // 
-      // lblMacAddress_1
+      // lblMacAddressCaption
       // 
-      lblMacAddress_1.Font = new System.Drawing.Font("Trebuchet MS", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-      lblMacAddress_1.ForeColor = System.Drawing.Color.LightGray;
-      lblMacAddress_1.Location = new System.Drawing.Point(3, 331);
-      lblMacAddress_1.Name = "lblMacAddress_1";
-      lblMacAddress_1.Size = new System.Drawing.Size(227, 21);
-      lblMacAddress_1.TabIndex = 58;
-      lblMacAddress_1.Text = "Mac Address:";
-      lblMacAddress_1.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+      lblMacAddressCaption.Font = new System.Drawing.Font("Trebuchet MS", 9.75F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+      lblMacAddressCaption.ForeColor = System.Drawing.Color.LightGray;
+      lblMacAddressCaption.Location = new System.Drawing.Point(3, 331);
+      lblMacAddressCaption.Name = "lblMacAddressCaption";
+      lblMacAddressCaption.Size = new System.Drawing.Size(227, 21);
+      lblMacAddressCaption.TabIndex = 58;
+      lblMacAddressCaption.Text = "Mac Address:";
+      lblMacAddressCaption.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
       // 
       // lblMacAddress
       // 
@@ -1007,16 +1007,16 @@ namespace WifiManager.Forms
       btnConnect.UseVisualStyleBackColor = true;
       btnConnect.Click += new System.EventHandler(this.btnConnect_Click);
       // 
-      // customLabel2
+      // lblConnectedTo
       // 
-      customLabel2.Font = new System.Drawing.Font("Trebuchet MS", 14.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-      customLabel2.ForeColor = System.Drawing.Color.LightGray;
-      customLabel2.Location = new System.Drawing.Point(6, 165);
-      customLabel2.Name = "customLabel2";
-      customLabel2.Size = new System.Drawing.Size(221, 21);
-      customLabel2.TabIndex = 41;
-      customLabel2.Text = "Connected to:";
-      customLabel2.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+      lblConnectedTo.Font = new System.Drawing.Font("Trebuchet MS", 14.25F, System.Drawing.FontStyle.Bold, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+      lblConnectedTo.ForeColor = System.Drawing.Color.LightGray;
+      lblConnectedTo.Location = new System.Drawing.Point(6, 165);
+      lblConnectedTo.Name = "lblConnectedTo";
+      lblConnectedTo.Size = new System.Drawing.Size(221, 21);
+      lblConnectedTo.TabIndex = 41;
+      lblConnectedTo.Text = "Connected to:";
+      lblConnectedTo.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
       // 
       // lblVersion
       // 

@@ -19,7 +19,7 @@ namespace WifiManager.Forms
     {
         #region Fields
 
-        Timer timer1;
+        Timer tmrClose;
 
         private readonly bool useSelvodexLayout;
 
@@ -46,21 +46,21 @@ namespace WifiManager.Forms
 
             // The 10000 ms interval is the 10-second auto-close. It stops when the form closes
             // by any way, and Dispose releases it with components.
-            timer1 = new Timer(components);
-            timer1.Tick += new EventHandler(timerTick);
-            timer1.Interval = 10000;
-            timer1.Start();
-            FormClosed += (sender, e) => timer1.Stop();
+            tmrClose = new Timer(components);
+            tmrClose.Tick += new EventHandler(tmrClose_Tick);
+            tmrClose.Interval = 10000;
+            tmrClose.Start();
+            FormClosed += (sender, e) => tmrClose.Stop();
         }
 
         #endregion
 
         #region Events
-        private void timerTick(object sender,EventArgs e)
+        private void tmrClose_Tick(object sender,EventArgs e)
         {
                     // Stops the timer before closing so it does not tick again against a closed
                     // form.
-                    timer1.Stop();
+                    tmrClose.Stop();
                     Close();
         }
 
@@ -88,7 +88,7 @@ namespace WifiManager.Forms
             lb.Dispose();
         }
 
-        private void frmBase_Load(object sender, EventArgs e)
+        private void frmRefresh_Load(object sender, EventArgs e)
         {
             this.BackColor = Color.White;
         }
@@ -220,7 +220,7 @@ namespace WifiManager.Forms
             this.Name = "frmRefresh";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "Base Manager Help";
-            this.Load += new System.EventHandler(this.frmBase_Load);
+            this.Load += new System.EventHandler(this.frmRefresh_Load);
             this.panel1.ResumeLayout(false);
             this.panel1.PerformLayout();
             this.ResumeLayout(false);
