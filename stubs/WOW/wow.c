@@ -40,7 +40,8 @@ int CheckLicense(int categoryId, int moduleId)
 }
 
 /* This machine's own ID: the hexadecimal digits of /etc/machine-id, upper case, else the host
- * name, padded with zeros to 12 characters; at most length characters are written. */
+ * name, padded with zeros to 12 characters; at most length characters are written, the last of
+ * them the terminating zero, so the caller never reads past its buffer. */
 void GetHardwareID(char *buffer, int length)
 {
     char id[64] = "";
@@ -60,7 +61,8 @@ void GetHardwareID(char *buffer, int length)
     for (count = (int)strlen(id); count < 12; count++)
         id[count] = '0';
     id[count] = '\0';
-    strncpy(buffer, id, (size_t)length);
+    strncpy(buffer, id, (size_t)length - 1);
+    buffer[length - 1] = '\0';
 }
 
 /* The stand-in's version as yyyy-MM-dd. */
