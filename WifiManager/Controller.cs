@@ -153,8 +153,8 @@ namespace WifiManager {
 
         public void ErrorHandler(Exception ex) {
             string msg = GetResourceString("msgError");
-            frmMessageBox f2 = new frmMessageBox(msg, false, UseSelvodexLayout);
-            f2.ShowDialog();
+            frmMessageBox msgBox = new frmMessageBox(msg, false, UseSelvodexLayout);
+            msgBox.ShowDialog();
             WriteLogMessage(ex.Message);
             if (ex.InnerException != null)
                 WriteLogMessage(ex.InnerException.Message);

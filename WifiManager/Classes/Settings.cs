@@ -68,40 +68,40 @@ namespace WifiManager.Classes {
         /// </summary>
         private static void Create(string fileName) {
             FileStream fs = File.Create(fileName);
-            XmlDocument doc1 = new XmlDocument();
-            doc1.AppendChild(doc1.CreateXmlDeclaration("1.0", "utf-8", null));
-            doc1.AppendChild(doc1.CreateElement("settings"));
-            doc1.Save(fs);
+            XmlDocument document = new XmlDocument();
+            document.AppendChild(document.CreateXmlDeclaration("1.0", "utf-8", null));
+            document.AppendChild(document.CreateElement("settings"));
+            document.Save(fs);
             fs.Close();
             //remove whitespace nodes
             XmlTextReader reader = new XmlTextReader(fileName);
             reader.WhitespaceHandling = WhitespaceHandling.None;
-            doc1.Load(reader);
+            document.Load(reader);
             reader.Close();
             //create data for file
-            XmlElement settings = doc1.DocumentElement;
-            XmlElement user = doc1.CreateElement("user");
+            XmlElement settings = document.DocumentElement;
+            XmlElement user = document.CreateElement("user");
 
             if (settings != null) {
-                XmlElement type = doc1.CreateElement("language");
+                XmlElement type = document.CreateElement("language");
                 type.InnerText = "EN";
                 user.AppendChild(type);
-                type = doc1.CreateElement("sortMethod");
+                type = document.CreateElement("sortMethod");
                 type.InnerText = SortMode.Name.ToString("D");
                 user.AppendChild(type);
-                type = doc1.CreateElement("exportMethod");
+                type = document.CreateElement("exportMethod");
                 type.InnerText = ExportMode.SBGuidanceKml.ToString("D");
                 user.AppendChild(type);
-                type = doc1.CreateElement("importMethod");
+                type = document.CreateElement("importMethod");
                 type.InnerText = ImportMode.SBGuidanceKml.ToString("D");
                 user.AppendChild(type);
-                type = doc1.CreateElement("includeRegistrationFiles");
+                type = document.CreateElement("includeRegistrationFiles");
                 // Written as "False"; the reader ignores this and the language node.
                 type.InnerText = false.ToString();
                 user.AppendChild(type);
                 settings.AppendChild(user);
             }
-            doc1.Save(fileName);
+            document.Save(fileName);
         }
 
         public void Save() {
