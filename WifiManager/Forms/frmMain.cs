@@ -493,7 +493,7 @@ namespace WifiManager.Forms
 
       accessPoint = wifi.GetAccessPoints();
 
-      var t = new TreeNode();
+      TreeNode t;
       trvHotspots.Nodes.Clear();
       foreach (var s in accessPoint)
       {
@@ -518,7 +518,7 @@ namespace WifiManager.Forms
       controller.WriteLogMessage("UpdateTreeViewCurrentConnection()");
       accessPoint = wifi.GetAccessPoints();
 
-      var t = new TreeNode();
+      TreeNode t;
       trvHotspots.Nodes.Clear();
       foreach (AccessPoint s in accessPoint)
       {
